@@ -1,0 +1,17 @@
+using System.Xml.Serialization;
+
+namespace ZalriLor.Models.XML
+{
+    public class constraint
+    {
+        public string type { get; set; }
+
+        /// <summary>
+        /// XmlSerializer needs a public parameterless constructor to create this type.
+        /// </summary>
+        public constraint()
+        {
+
+        }
+    }
+}
