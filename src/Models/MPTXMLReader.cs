@@ -9,7 +9,7 @@ using System.Text;
 using System.Windows;
 using System.Xml.Serialization;
 
-namespace ZalriLor.Models
+namespace ZalriLor.Models.Dal
 {
     /// <summary>
     /// This loads memory images chosen by the user, and the hardware configuration list from the

@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 using System.Xml.Serialization;
 
-namespace ZalriLor.Models
+namespace ZalriLor.Models.Dal
 {
     /// <summary>
     /// This writes ecu memory images to a file chosen by the user.

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Linq;
 using ZalriLor.Models;
 using ZalriLor.Controls;
+using ZalriLor.Models.Dal;
 using ZalriLor.Models.XML;
 using ZalriLor.Interfaces;
 namespace ZalriLor.ViewModels
