@@ -58,7 +58,7 @@ namespace ZalriLor.Models
             this.Logic = new ObservableCollection<LogicLine>();
 
             foreach (LogicLine l in Controller.Logic)
-                this.Logic.Add(new LogicLine(l, Configuration));
+                this.Logic.Add(new LogicLine(l, Configuration) { UniqueIndex = l.UniqueIndex });
         }
 
         /// <summary>
