@@ -94,6 +94,7 @@ namespace ZalriLor
             {
                 Name = "505004 4I/4O",
                 EEPROMStartAddress = 16,
+                NumMaxInstructions = 64,
                 HWID = 794,
                 SWID = 0,
                 PhyArraySize = 64,
