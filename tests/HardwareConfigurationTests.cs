@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 using ZalriLor.Models;
@@ -38,8 +37,7 @@ namespace ZalriLor.Tests
         public void ShippedFileHoldsBothModules()
         {
             TestSetup.Start();
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "HWConfigurations.xml"),
-                Path.Combine(Global.HWConfigXMLFolderPath, Global.HWConfigXMLFileName), true);
+            TestSetup.CopyShippedFile();
 
             var configs = MPTXMLReader.ReadHWConfigurations();
 

@@ -82,8 +82,7 @@ namespace ZalriLor.Tests
         {
             var saved = ProgramWithLines();
             saved.UpdateOutputXML();
-            File.Copy(Path.Combine(System.AppContext.BaseDirectory, "HWConfigurations.xml"),
-                Path.Combine(Global.HWConfigXMLFolderPath, Global.HWConfigXMLFileName), true);
+            TestSetup.CopyShippedFile();
             Global.AllHWConfigs.ReadAllConfigurations();
 
             var read = SaveAndRead(saved.OutputXML);

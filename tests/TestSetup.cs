@@ -25,6 +25,15 @@ namespace ZalriLor.Tests
             return Global.ActiveIOController.Configuration;
         }
 
+        /// <summary>
+        /// Puts the shipped configuration file where Startup.Main looks for it.
+        /// </summary>
+        public static void CopyShippedFile()
+        {
+            File.Copy(Path.Combine(System.AppContext.BaseDirectory, "HWConfigurations.xml"),
+                Path.Combine(Global.HWConfigXMLFolderPath, Global.HWConfigXMLFileName), true);
+        }
+
         public static Operator Op(string DescriptiveKey)
         {
             return Global.Operators.First(p => p.DescriptiveKey == DescriptiveKey);
