@@ -44,6 +44,11 @@ namespace ZalriLor.Tests
             Assert.Equal(new uint[] { 794, 797 }, configs.Select(c => c.HWID));
             Assert.All(configs, c => Assert.True(c.ValidConfiguration));
             Assert.All(configs, c => Assert.Equal(64u, c.NumMaxInstructions));
+            var gold = configs[1];
+            Assert.Equal(128u, gold.SourceAddressMinimum);
+            Assert.Equal(131u, gold.SourceAddressMaximum);
+            Assert.Equal(new[] { ("250 kbit/s", (byte)0), ("500 kbit/s", (byte)1) },
+                gold.SupportedBaudRates.Select(b => (b.DisplayName, b.Value)));
         }
     }
 }

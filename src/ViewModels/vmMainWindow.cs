@@ -193,6 +193,8 @@ namespace ZalriLor.ViewModels
                 OnPropertyChanged("HardwareSelectedIndex");
                 OnPropertyChanged("AvailableSourceAddresses");
                 OnPropertyChanged("SourceAddressSelectedIndex");
+                OnPropertyChanged("AvailableBaudRates");
+                OnPropertyChanged("BaudRateSelectedIndex");
                 OnPropertyChanged("ChosenHardware");
                 OnPropertyChanged("MaxLines");
                 
@@ -729,7 +731,9 @@ namespace ZalriLor.ViewModels
                 OnPropertyChanged("SWIDAsString");
                 OnPropertyChanged("EEPromStartAddressAsString");
                 OnPropertyChanged("HardwareSelectedIndex");
+                OnPropertyChanged("AvailableSourceAddresses");
                 OnPropertyChanged("SourceAddressSelectedIndex");
+                OnPropertyChanged("AvailableBaudRates");
                 OnPropertyChanged("BaudRateSelectedIndex");
                 OnPropertyChanged("MaxLines");
                 // Snapshot after loading, so a freshly opened file counts as unchanged.
