@@ -125,6 +125,8 @@ namespace ZalriLor.Tests
             Assert.Equal(200, decoded.AIndex);
             Assert.Equal("7", decoded.ConstSetValue);
             Assert.Equal(line.HexCode, decoded.HexCode);
+            Assert.Equal(line.BVariableType, decoded.BVariableType);
+            Assert.Equal(line.CVariableType, decoded.CVariableType);
         }
 
         [Fact]
@@ -144,6 +146,11 @@ namespace ZalriLor.Tests
             Assert.Equal("out 1", copy.Comment);
             Assert.Equal("1", copy.LineNumber);
             Assert.Equal("2", line.LineNumber);
+
+            // A copy offers A's indexes from the size of A's own array.
+            var config = new HardwareConfiguration(Global.ActiveIOController.Configuration) { CanArraySize = 16 };
+            line.AVariableType = VariableArrayType.CAN;
+            Assert.Equal(16, new LogicLine(line, config).ATypeAvailableIndicies.Count);
         }
     }
 }

@@ -8,13 +8,13 @@ namespace ZalriLor.Interfaces
         public class EnumDescriptionConverter : IValueConverter
         {
         /// <summary>
-        /// An enum whose field has no attributes yields its plain name.
+        /// An enum whose field has no Description attribute yields its plain name.
         /// </summary>
         private string GetEnumDescription(Enum enumObj)
         {
             if(enumObj == null) return String.Empty;
             FieldInfo fieldInfo = enumObj.GetType().GetField(enumObj.ToString());
-            object[] attribArray = fieldInfo.GetCustomAttributes(false);
+            object[] attribArray = fieldInfo.GetCustomAttributes(typeof(DescriptionAttribute), false);
 
             if (attribArray.Length == 0)
                 return enumObj.ToString();

@@ -697,9 +697,17 @@ namespace ZalriLor.Models
         /// <param name="HWConfig">The hardware configuration to use when setting to this logic line.</param>
         private void InitializeNewLogicLine(LogicLine Line, HardwareConfiguration HWConfig)
         {
-            // Operator is always assigned first, because every other setter reads it through
-            // CalculateLineHexCode or the B and constant rules. A clone's operator is looked up by
-            // DescriptiveKey in the shared list; First throws if that key is missing.
+            //Handle the setting of array size to the correct configuration.
+            PhyArraySize = (int)HWConfig.PhyArraySize;
+            // Sizes are applied first. PhyArraySize builds all three lists from the physical size,
+            // and each type setter below rebuilds its list from the size of its own array.
+            CanArraySize = (int)HWConfig.CanArraySize;
+            TempArraySize = (int)HWConfig.TempArraySize;
+            ParamArraySize = (int)HWConfig.ParamArraySize;
+
+            // After the sizes, Operator is always assigned first, because every other setter reads
+            // it through CalculateLineHexCode or the B and constant rules. A clone's operator is
+            // looked up by DescriptiveKey in the shared list; First throws if that key is missing.
             if (Line != null)
             {
                 //Clone the logic value
@@ -735,15 +743,6 @@ namespace ZalriLor.Models
                 Operator = Operators[0];
                 HexCode = CalculateLineHexCode();
             }
-
-            //Handle the setting of array size to the correct configuration.
-            PhyArraySize = (int)HWConfig.PhyArraySize;
-            // Sizes are applied last. Any type setter above built its list while these sizes were
-            // still zero. PhyArraySize has now rebuilt all three lists from the physical size, and
-            // these three assignments only store values.
-            CanArraySize = (int)HWConfig.CanArraySize;
-            TempArraySize = (int)HWConfig.TempArraySize;
-            ParamArraySize = (int)HWConfig.ParamArraySize;
         }
         #endregion
         #region Member Functions
@@ -944,11 +943,12 @@ namespace ZalriLor.Models
                 //If extended addressing is enabled calculate extended address
                 if (Global.ActiveIOController.Configuration.ExtendedAddressing)
                 {
-                    // Bits 31-28 move down to index bits 10-7 and join the 7-bit field, so
-                    // 0x10480000 gives 128 + 72 = 200. The A type is then read from bits 27-26,
-                    // where the encoder copied it for SETV.
-                    AIndex = (int)(code >> 21 & 0x780) + (int)(code >> 16 & 127);
+                    // The A type is read first from bits 27-26, where the encoder copied it for
+                    // SETV, so that the AIndex setter gives B and C that type. Bits 31-28 move
+                    // down to index bits 10-7 and join the 7-bit field, so 0x10480000 gives
+                    // 128 + 72 = 200.
                     AVariableType = (VariableArrayType)(int)(code >> 26 & 3);
+                    AIndex = (int)(code >> 21 & 0x780) + (int)(code >> 16 & 127);
                 }
                 else
                 {
