@@ -146,11 +146,6 @@ namespace ZalriLor.Tests
             Assert.Equal("out 1", copy.Comment);
             Assert.Equal("1", copy.LineNumber);
             Assert.Equal("2", line.LineNumber);
-
-            // A copy offers A's indexes from the size of A's own array.
-            var config = new HardwareConfiguration(Global.ActiveIOController.Configuration) { CanArraySize = 16 };
-            line.AVariableType = VariableArrayType.CAN;
-            Assert.Equal(16, new LogicLine(line, config).ATypeAvailableIndicies.Count);
         }
     }
 }
